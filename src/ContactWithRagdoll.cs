@@ -38,6 +38,8 @@ public class ContactWithRagdoll : MonoBehaviour {
             ragdoll.ChangeDirectionToLeft();
         } else if (coll.gameObject.tag == "WallLeft") {
             ragdoll.ChangeDirectionToRight();
+        } else if (coll.gameObject.tag == "Spike") {
+            Detach();
         }
 
         if (coll.relativeVelocity.magnitude < 7) {
@@ -47,6 +49,8 @@ public class ContactWithRagdoll : MonoBehaviour {
         if (isAnimatedColor) {
             return;
         }
+
+        StartCoroutine(ViewDamage());
     }
 
 	/// <summary>

@@ -22,6 +22,7 @@ public class MenuInGame : MonoBehaviour {
 
     public void ClickJump()
     {
+        GameManager.instance.ShowPlay();
         ragdoll.Jump();
     }
 }

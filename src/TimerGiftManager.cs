@@ -113,7 +113,7 @@ public class TimerGiftManager : MonoBehaviour {
 	/// For 6 hours the next gift is 21600 seconds from now.
 	/// </summary>
 	public void IncTimer(float hours){
-		timeForGift = (int)(GetCurrentTime() + (3600.0f * hours));
+		timeForGift = GetCurrentTime() + (int)(3600.0f * hours);
 		SaveTimeForGist ();
 		RefreshGiftButtons ("GET DIAMONDS", false);
 	}

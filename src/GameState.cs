@@ -1,0 +1,8 @@
+public enum GameState {
+	None,
+	MainMenu,
+	Play,
+	GameOver,
+	ShopDiamonds,
+	ShopSkins
+}
