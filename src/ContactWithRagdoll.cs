@@ -93,7 +93,7 @@ public class ContactWithRagdoll : MonoBehaviour {
 			}
 
 			AddBloodToBegin(gameObject.transform);
-			AddBloodToEnd(joint.connectedBody.gameObject.transform);
+			AddBloodToEnd((joint ? joint : (Joint2D)joint2).connectedBody.gameObject.transform);
 
 			if (joint) {
 				joint.enabled = false;

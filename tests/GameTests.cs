@@ -105,6 +105,13 @@ public class GameTests {
 		Assert.Null(ragdoll.GetBody("l_ruka_bot"));
 		Assert.False(arm.GetComponent<HingeJoint2D>().enabled);
 		Assert.Contains(arm.Cast<Transform>(), t => t.name == "BloodBegin(Clone)");
+		Transform foot = ragdoll.FindTransformOfName("r_stopa");
+		UnityEngine.Object.Destroy(foot.GetComponent<HingeJoint2D>());
+		WheelJoint2D wheel = foot.gameObject.AddComponent<WheelJoint2D>();
+		wheel.connectedBody = foot.parent.GetComponent<Rigidbody2D>();
+		Do("hit SpikeRight1 r_stopa");
+		Assert.Null(foot.parent);
+		Assert.False(wheel.enabled);
 		Do("hit WallRight l_ruka_bot", "wait 2");
 		Assert.DoesNotContain(arm.Cast<Transform>(), t => t.name == "BloodBegin(Clone)");
 		Assert.Equal(0, ScoresManager.instance.GetCurrentScore());
