@@ -7,8 +7,8 @@ public class ContactWithRagdoll : MonoBehaviour {
 	public float maxAngleHingeJoint;
 	bool isAnimatedColor = false;
 	public bool ignoreContact;
-	Color color1;
-	Color color2;
+	Color colorNormal;
+	Color colorDamage;
 	SpriteRenderer sr;
 	Rigidbody2D body;
 	public bool isAddedBloodBegin;
@@ -18,8 +18,8 @@ public class ContactWithRagdoll : MonoBehaviour {
 	void Start () {
 		sr = GetComponent<SpriteRenderer>();
 
-		color1 = Color.black;
-		color2 = new Color(0.75f, 0, 0);
+		colorNormal = Color.black;
+		colorDamage = new Color(0.75f, 0, 0);
 	}
 
 	void OnCollisionEnter2D(Collision2D coll)
@@ -66,9 +66,9 @@ public class ContactWithRagdoll : MonoBehaviour {
         {
             ElapsedTime += Time.deltaTime;
             if (ElapsedTime < TotalTime) {
-                sr.color = Color.Lerp(color1, color2, (ElapsedTime / TotalTime));
+                sr.color = Color.Lerp(colorNormal, colorDamage, (ElapsedTime / TotalTime));
             } else {
-                sr.color = Color.Lerp(color2, color1, (ElapsedTime - TotalTime) / TotalTime);
+                sr.color = Color.Lerp(colorDamage, colorNormal, (ElapsedTime - TotalTime) / TotalTime);
             }
             yield return null;
         }
@@ -81,11 +81,10 @@ public class ContactWithRagdoll : MonoBehaviour {
 	/// damage sound, gets blood, loses its joints and is unparented.
 	/// </summary>
 	public void Detach() {
-		HingeJoint2D joint = GetComponent<HingeJoint2D>();
-		WheelJoint2D joint2 = GetComponent<WheelJoint2D>();
+		HingeJoint2D hingeJoint = GetComponent<HingeJoint2D>();
+		WheelJoint2D wheelJoint = GetComponent<WheelJoint2D>();
 
-		string s = gameObject.name;
-		if (s == "telo3_1" || s == "telo3_2" || s == "telo3_3" || s == "golova") {
+		if (name == "telo3_1" || name == "telo3_2" || name == "telo3_3" || name == "golova") {
 			GameManager.instance.ragdoll.Dead();
 		} else {
 			if (GameManager.instance.ragdoll.IsRagdollPart(this)) {
@@ -93,13 +92,13 @@ public class ContactWithRagdoll : MonoBehaviour {
 			}
 
 			AddBloodToBegin(gameObject.transform);
-			AddBloodToEnd((joint ? joint : (Joint2D)joint2).connectedBody.gameObject.transform);
+			AddBloodToEnd((hingeJoint ? hingeJoint : (Joint2D)wheelJoint).connectedBody.gameObject.transform);
 
-			if (joint) {
-				joint.enabled = false;
+			if (hingeJoint) {
+				hingeJoint.enabled = false;
 			}
-			if (joint2) {
-				joint2.enabled = false;
+			if (wheelJoint) {
+				wheelJoint.enabled = false;
 			}
 
 			// Unparenting must come before RefreshBodies, which walks the hierarchy. Otherwise the
