@@ -190,9 +190,9 @@ public class Ragdoll : MonoBehaviour {
 
 	public void AddForceTo(float force) {
 		// Throws if no body is named "golova".
-		var chest = EnablePhysic("golova");
-		chest.AddForce(Vector2.right * force * 1000);
-		Debug.Log("rig body force = " + chest.gameObject.name);
+		var head = EnablePhysic("golova");
+		head.AddForce(Vector2.right * force * 1000);
+		Debug.Log("rig body force = " + head.gameObject.name);
     }
     
     public void AddForceToAll(Vector2 force) {
