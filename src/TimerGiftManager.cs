@@ -24,11 +24,11 @@ public class TimerGiftManager : MonoBehaviour {
     // Use this for initialization
     void Start ()
 	{
-        LoadTimeForGist ();
+        LoadTimeForGift ();
         UpdateEverySecond ();
 	}
 		
-	void LoadTimeForGist(){
+	void LoadTimeForGift(){
 		// With nothing saved, the default is one second in the past, so a fresh install sees the
 		// gift as available at once.
 		timeForGift = PlayerPrefs.GetInt ("TimeToGift", GetCurrentTime () - 1);
@@ -37,7 +37,7 @@ public class TimerGiftManager : MonoBehaviour {
 	/// <summary>
 	/// Saving replaces any pending reminder with one due exactly when the gift unlocks.
 	/// </summary>
-	void SaveTimeForGist(){
+	void SaveTimeForGift(){
 		PlayerPrefs.SetInt ("TimeToGift", timeForGift);
 
 		NotificationManager.CancelAll ();
@@ -98,8 +98,7 @@ public class TimerGiftManager : MonoBehaviour {
 		DateTime epochStart =  new System.DateTime(2010, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 		double currentEpochTime = (System.DateTime.UtcNow - epochStart).TotalSeconds;
 
-		int res = (int)currentEpochTime;
-		return res;
+		return (int)currentEpochTime;
 	}
 
 	public void RefreshGiftButtons(string text, bool available){
@@ -114,7 +113,7 @@ public class TimerGiftManager : MonoBehaviour {
 	/// </summary>
 	public void IncTimer(float hours){
 		timeForGift = GetCurrentTime() + (int)(3600.0f * hours);
-		SaveTimeForGist ();
+		SaveTimeForGift ();
 		RefreshGiftButtons ("GET DIAMONDS", false);
 	}
 
