@@ -23,9 +23,9 @@ public class ShopSkins : MonoBehaviour {
 		offsetX = (scrollRect.content.rect.width - 2 * rt.rect.width) / 3;
 		offsetY = offsetX;
 
-		int countRows = 20;
+		int countCells = 20;
 
-		for (int i = 0; i < countRows; i++) {
+		for (int i = 0; i < countCells; i++) {
 			var newCell = Instantiate<ButtonSkinShop>(prefabCell, scrollRect.content);
 			RectTransform newRT = newCell.GetComponent<RectTransform>();
 
