@@ -51,7 +51,7 @@ public class MoneyManager : MonoBehaviour
 			// Inactive or disabled counters are skipped and keep their old value until refreshed
 			// some other way.
 			if (obj.gameObject.activeSelf && obj.enabled) {
-				obj.SetNeedValue ((float)countDiamonds);
+				obj.SetNeedValue (countDiamonds);
 			}
 		}
 	}
